@@ -183,7 +183,7 @@ namespace UnityEngine
             List<GameObject> live = GameObject.Scene.Where(g => g.activeInHierarchy).ToList();
             foreach (Rigidbody2D body in live.Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b != null && b.bodyType == RigidbodyType2D.Dynamic))
             {
-                body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
+                body.transform.Move(body.velocity * Time.deltaTime);
             }
             List<Collider2D> colliders = live.Select(g => g.GetComponent<Collider2D>()).Where(c => c != null).ToList();
             contacts.RemoveWhere(pair => !colliders.Contains(pair.Item1) || !colliders.Contains(pair.Item2));

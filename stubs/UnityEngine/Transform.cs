@@ -38,7 +38,18 @@ namespace UnityEngine
         public Vector3 position
         {
             get { return up == null ? localPosition : up.position + Turn(Scale(localPosition, up.lossyScale, false), up.worldAngle); }
-            set { localPosition = up == null ? value : Scale(Turn(value - up.position, -up.worldAngle), up.lossyScale, true); }
+            set { localPosition = up == null ? value : Local(value - up.position); }
+        }
+
+        /// <summary>Moves by a step given in world axes.</summary>
+        internal void Move(Vector3 step)
+        {
+            localPosition += up == null ? step : Local(step);
+        }
+
+        Vector3 Local(Vector3 offset)
+        {
+            return Scale(Turn(offset, -up.worldAngle), up.lossyScale, true);
         }
 
         public Transform Find(string name)
@@ -58,7 +69,7 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation)
         {
-            position += Turn(translation, worldAngle);
+            Move(Turn(translation, worldAngle));
         }
 
         static Vector3 Scale(Vector3 a, Vector3 b, bool divide)
