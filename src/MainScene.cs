@@ -36,7 +36,14 @@ public static class MainScene
                     break;
                 case "keydown":
                 case "keyup":
-                    Engine.Key(System.Enum.Parse<KeyCode>(word[1]), word[0] == "keydown");
+                    if (System.Enum.TryParse(word[1], out KeyCode key))
+                    {
+                        Engine.Key(key, word[0] == "keydown");
+                    }
+                    else
+                    {
+                        System.Console.WriteLine("unknown key: " + word[1]);
+                    }
                     break;
                 case "wait":
                     Engine.Wait(float.Parse(word[1], System.Globalization.CultureInfo.InvariantCulture));
