@@ -36,7 +36,7 @@ namespace UnityEngine
             Loading = true;
             SceneManager.Builders[sceneName]();
             Loading = false;
-            foreach (GameObject g in GameObject.Scene.ToArray())
+            foreach (GameObject g in GameObject.Scene.Where(g => g.transform.parent == null).ToArray())
             {
                 Wake(g);
             }
