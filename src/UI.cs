@@ -300,9 +300,9 @@ public class UI : MonoBehaviour
             Tim = 20;
         }
         ScoreShow();
-        // Zero still counts as alive. Only a negative NowScore ends the game, and this check
-        // repeats every frame.
-        if (NowScore < 0)
+        // Zero still counts as alive. Only a negative NowScore ends the game, once, while the
+        // round runs.
+        if (NowScore < 0 && GameManager._instance.GameState)
         {
             //游戏结束
             GameOver();

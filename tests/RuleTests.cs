@@ -45,6 +45,7 @@ public class RuleTests
         Assert.False(Game.GameState);
         Assert.Single(Regex.Matches(shown, @"\[vibrate\] success"));
         Assert.Single(Regex.Matches(shown, @"\[sound\] OverAS"));
+        Assert.Single(Regex.Matches(shown, "VM"));
     }
 
     [Fact]
