@@ -60,9 +60,8 @@ public class BallPool : MonoBehaviour
     /// <returns></returns>
     public GameObject GetWhiteBall()
     {
-        // This scans a fixed 100 slots, not WPool.Count. If initPoolSize is under 100 it throws
-        // out of range once the first slots are all busy. Slots past 100 are never reused.
-        for(int i = 0; i < 100; i++)
+        // Scans every slot, grown ones too, and only makes a new ball when all are busy.
+        for(int i = 0; i < WPool.Count; i++)
         {
             //遍历球体集合中的对象，判断当前的球体对象是否处于可用状态
             if (!WPool[i].activeSelf)
@@ -77,8 +76,7 @@ public class BallPool : MonoBehaviour
         }
         if(isAutoGrow == true)
         {
-            // An auto-grown ball starts active and is added to the pool. It is never looked at by
-            // the 100-slot scan unless its index is below 100.
+            // An auto-grown ball starts active and is added to the pool, to be reused once hidden.
             GameObject WBall1 = Instantiate(WBallObj);
             WBall1.transform.position = new Vector2(0, 0);
 
@@ -93,8 +91,8 @@ public class BallPool : MonoBehaviour
     /// <returns></returns>
     public GameObject GetBlackBall()
     {
-        // Same fixed 100-slot scan as the white pool, so BPool must hold at least 100 items.
-        for (int i = 0; i < 100; i++)
+        // Same scan over every slot as the white pool.
+        for (int i = 0; i < BPool.Count; i++)
         {
             //遍历球体集合中的对象，判断当前的球体对象是否处于可用状态
             if (!BPool[i].activeSelf)
@@ -123,7 +121,7 @@ public class BallPool : MonoBehaviour
     /// <returns></returns>
     public GameObject GetProp()
     {       
-        for (int i = 0; i < 100; i++)
+        for (int i = 0; i < PropPool.Count; i++)
         {
             //遍历球体集合中的对象，判断当前的球体对象是否处于可用状态
             if (!PropPool[i].activeSelf)

@@ -366,13 +366,13 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Waits until the 2 s wild state has played out, then hides every active black ball in the
-    /// first 100 slots. Each one gets a burst effect and a vibration.
+    /// pool. Each one gets a burst effect and a vibration.
     /// </summary>
     IEnumerator WildDestory()
     {
         yield return new WaitForSeconds(2f);
             //遍历球体集合中的对象，判断当前的球体对象是否处于可用状态
-        for (int i = 0; i < 100; i++)
+        for (int i = 0; i < BallPool._instance.BPool.Count; i++)
         {
             if (BallPool._instance.BPool[i].activeSelf)
             {

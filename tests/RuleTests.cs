@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -83,6 +85,11 @@ public class RuleTests
         Assert.Equal("Player", Game.BallPlayer.tag);
         Assert.Same(Resources.Load("Shape/1"), Game.BallPlayer.GetComponent<SpriteRenderer>().sprite);
 
+        // The 101st black ball is one the pool grew.
+        for (int i = 0; i < 100; i++)
+        {
+            BallPool._instance.GetBlackBall();
+        }
         GameObject black = Take(BallPool._instance.GetBlackBall);
         Touch(Prop(4));
         Assert.Equal("Player4", Game.BallPlayer.tag);
@@ -102,16 +109,21 @@ public class RuleTests
     {
         Open();
         BallPool pool = BallPool._instance;
-        for (int i = 0; i < 100; i++)
+        foreach ((Func<GameObject> get, List<GameObject> list) in new (Func<GameObject>, List<GameObject>)[] { (pool.GetWhiteBall, pool.WPool), (pool.GetBlackBall, pool.BPool), (pool.GetProp, pool.PropPool) })
         {
-            pool.GetWhiteBall();
+            for (int i = 0; i < 100; i++)
+            {
+                get();
+            }
+            GameObject grown = get();
+            Assert.Equal(101, list.Count);
+            Assert.Same(grown, list[100]);
+            list[5].SetActive(false);
+            Assert.Same(list[5], get());
+            grown.SetActive(false);
+            Assert.Same(grown, get());
+            Assert.Equal(101, list.Count);
         }
-        GameObject grown = pool.GetWhiteBall();
-        Assert.Equal(101, pool.WPool.Count);
-        Assert.Same(grown, pool.WPool[100]);
-        pool.WPool[5].SetActive(false);
-        Assert.Same(pool.WPool[5], pool.GetWhiteBall());
-        Assert.Equal(101, pool.WPool.Count);
     }
 
     [Fact]
