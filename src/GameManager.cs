@@ -381,8 +381,10 @@ public class GameManager : MonoBehaviour
                 {
                     NV.TriggerDefault();
                 }
-                // Unlike the other sounds, this one plays even when ScouresBool turns sound off.
-                BoomAS.Play();
+                if (UI._instance.ScouresBool == 0)
+                {
+                    BoomAS.Play();
+                }
                 GameObject BallBoom = GameObject.Instantiate(Resources.Load("BlackBoom") as GameObject);
                 // The position read here is still valid after SetActive(false), because hiding an
                 // object does not move it.

@@ -45,14 +45,16 @@ public class PropMove : MonoBehaviour
     {
         {   //碰触后不创造,隐藏,可以引用
             // Only the states that can pick it up (Player, Player3) or the rush state hide the
-            // prop. The rush state removes it without its effect.
+            // prop. The rush state removes it without its effect. The timer resets for the next reuse.
             if (collision.tag == "Player" || collision.tag == "Player3")
             {
                 this.gameObject.SetActive(false);
+                DestoryTime = 40F;
             }
             if (collision.tag == "Player2")
             {
                 this.gameObject.SetActive(false);
+                DestoryTime = 40F;
             }
         }
     }
