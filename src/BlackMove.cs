@@ -9,7 +9,7 @@ public class BlackMove : MonoBehaviour
     private int RandX;
     private int RandY;
     private int RandBall;
-    private int RandSocre;
+    private int RandScore;
     private int RandShape;
     private GameObject[] BallTag;
     public GameObject NumText;
@@ -21,7 +21,7 @@ public class BlackMove : MonoBehaviour
     void Start()
     {
         
-        // Logs the field AddScore, not the RandSocre that is actually used.
+        // Logs the field AddScore, not the RandScore that is actually used.
         Debug.Log("Addscore1"+AddScore);
         // Range with int arguments leaves out the upper bound, so each axis is -5..5. When both
         // come out 0 the ball stands still.
@@ -31,12 +31,12 @@ public class BlackMove : MonoBehaviour
         RandShape = Random.Range(1,4);
         // Gives 2..9 times the current multiplier. Start runs only once per object, so a reused
         // pooled ball keeps its first score, shape and size.
-        RandSocre = Random.Range(2,10)* UI._instance.addscore;
+        RandScore = Random.Range(2,10)* UI._instance.addscore;
         Debug.Log("Addscore2"+ AddScore);
         SpriteRenderer Sprite = gameObject.transform.GetComponent<SpriteRenderer>();
         UnityEngine.Sprite ShapeSprite = Resources.Load("Shape/"+ RandShape, typeof(UnityEngine.Sprite)) as UnityEngine.Sprite;
         Sprite.sprite = ShapeSprite;
-        NumText.GetComponent<TextMesh>().text = RandSocre.ToString();
+        NumText.GetComponent<TextMesh>().text = RandScore.ToString();
         transform.localScale=new Vector3(RandBall*0.1f, RandBall * 0.1f, RandBall*0.1f);
     }
 
@@ -62,9 +62,9 @@ public class BlackMove : MonoBehaviour
         {
             // Only the plain "Player" state loses points. The power-up states Player1–3 break the
             // ball for free.
-            UI._instance.NowScore -= RandSocre;
+            UI._instance.NowScore -= RandScore;
             UI._instance.AddScore(new Vector3(this.transform.position.x + 0.5f, this
-                .transform.position.y + 0.5f), "-", RandSocre);
+                .transform.position.y + 0.5f), "-", RandScore);
             //创建碰撞动画
             this.gameObject.SetActive(false);
             // The effect is a fresh instance, not a pooled one. It is destroyed after 1.1 s, once

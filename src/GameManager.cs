@@ -43,7 +43,7 @@ public class GameManager : MonoBehaviour
     public AudioSource OverAS;
     public AudioSource BallAs;
     public AudioSource PropAs;
-    public AudioSource CreashAS;
+    public AudioSource CrashAS;
     public AudioSource AroundAS;
     public AudioSource WildAS;
     public AudioSource BoomAS;
@@ -309,7 +309,7 @@ public class GameManager : MonoBehaviour
         line.positionCount = pos.Length;
         line.SetPositions(pos);
     }
-    public void Props_AroudBall()
+    public void Props_AroundBall()
     {
 
         if (UI._instance.ScouresBool == 0)
@@ -329,7 +329,7 @@ public class GameManager : MonoBehaviour
     {
         if (UI._instance.ScouresBool == 0)
         {
-            CreashAS.Play();
+            CrashAS.Play();
         }
         PropState2 = true;
         BallPlayer.GetComponent<TrailRenderer>().time = 0;
@@ -361,14 +361,14 @@ public class GameManager : MonoBehaviour
         CameraMain2.gameObject.SetActive(true);
         BallPlayer.GetComponent<DOTweenPath>().DORestart(false);
         Debug.Log("爆走");
-        StartCoroutine(WildDestory());
+        StartCoroutine(WildDestroy());
     }
 
     /// <summary>
     /// Waits until the 2 s wild state has played out, then hides every active black ball in the
     /// pool. Each one gets a burst effect and a vibration.
     /// </summary>
-    IEnumerator WildDestory()
+    IEnumerator WildDestroy()
     {
         yield return new WaitForSeconds(2f);
             //遍历球体集合中的对象，判断当前的球体对象是否处于可用状态

@@ -112,7 +112,7 @@ public static class MainScene
         game.CameraMain2 = Make("CameraMain2", null, false);
         game.OverAS = Make("OverAS", null, true).AddComponent<AudioSource>();
         game.PropAs = Make("PropAs", null, true).AddComponent<AudioSource>();
-        game.CreashAS = Make("CreashAS", null, true).AddComponent<AudioSource>();
+        game.CrashAS = Make("CrashAS", null, true).AddComponent<AudioSource>();
         game.AroundAS = Make("AroundAS", null, true).AddComponent<AudioSource>();
         game.WildAS = Make("WildAS", null, true).AddComponent<AudioSource>();
         game.NV = Make("NiceVibrations", null, true).AddComponent<NiceVibrationsDemoManager>();

@@ -27,7 +27,7 @@ public class Player : MonoBehaviour
                 case "skill1": //爆转球
                     Debug.Log("爆转球");
                     tag = "Player1";
-                    GameManager._instance.Props_AroudBall();
+                    GameManager._instance.Props_AroundBall();
                     break;
                 case "skill2"://向上冲刺
                     Debug.Log("向上冲刺");

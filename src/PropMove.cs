@@ -8,12 +8,12 @@ using DG.Tweening;
 public class PropMove : MonoBehaviour
 {
     private int RandProp;
-    private float DestoryTime = 40F;
+    private float DestroyTime = 40F;
     // Start is called before the first frame update
     void Start()
     {
         RandProp= GameManager._instance.RandProp;
-        RnadomAction();
+        RandomAction();
     }
 
     // Update is called once per frame
@@ -21,15 +21,15 @@ public class PropMove : MonoBehaviour
     {
         // After 40 s it is hidden and goes back to the pool, and the timer resets for the next
         // reuse.
-        DestoryTime -= Time.deltaTime;
-        if (DestoryTime <= 0)
+        DestroyTime -= Time.deltaTime;
+        if (DestroyTime <= 0)
         {
             this.gameObject.SetActive(false);
-            DestoryTime = 40F;
+            DestroyTime = 40F;
         }
     }
 
-    void RnadomAction()
+    void RandomAction()
     {
         SpriteRenderer Sprite = transform.GetComponent<SpriteRenderer>();
         // The tag has to be one of skill1..skill4 for Player's switch to match. RandProp outside
@@ -49,12 +49,12 @@ public class PropMove : MonoBehaviour
             if (collision.tag == "Player" || collision.tag == "Player3")
             {
                 this.gameObject.SetActive(false);
-                DestoryTime = 40F;
+                DestroyTime = 40F;
             }
             if (collision.tag == "Player2")
             {
                 this.gameObject.SetActive(false);
-                DestoryTime = 40F;
+                DestroyTime = 40F;
             }
         }
     }

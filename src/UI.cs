@@ -368,12 +368,12 @@ public class UI : MonoBehaviour
     }
 
     //游戏运行时加减分文本出现
-    public void AddScore(Vector2 Position, string Symbo, int Score)
+    public void AddScore(Vector2 Position, string Symbol, int Score)
     {
         // The AddScore prefab needs a TextMesh, and the popup is destroyed after one second.
         // Setting parent through the property keeps its world position.
         GameObject number = Instantiate(Resources.Load("AddScore") as GameObject);
-        number.GetComponent<TextMesh>().text = Symbo + Score.ToString();
+        number.GetComponent<TextMesh>().text = Symbol + Score.ToString();
         number.transform.position = Position;
         number.transform.parent = ScoreUI.transform;
         number.GetComponent<TextMesh>().color = new Color(0, 0, 0, 255);

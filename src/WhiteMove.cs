@@ -10,7 +10,7 @@ public class WhiteMove : MonoBehaviour
     private int RandX;
     private int RandY;
     private int RandBall;
-    private int RandSocre;
+    private int RandScore;
     private int RandColor;
     private int RandShape;
     //随机出生位置Vector2
@@ -34,7 +34,7 @@ public class WhiteMove : MonoBehaviour
         RandX = UnityEngine.Random.Range(-5, 6);
         RandY = UnityEngine.Random.Range(-5, 6);
         // Integer Random.Range excludes the upper bound: RandBall is 1 or 2, RandColor 1 to 7,
-        // RandShape 1 to 3, RandSocre 1 to 10.
+        // RandShape 1 to 3, RandScore 1 to 10.
         RandBall = UnityEngine.Random.Range(1, 3);
         RandColor = UnityEngine.Random.Range(1, 8);
         RandShape = UnityEngine.Random.Range(1, 4);
@@ -43,12 +43,12 @@ public class WhiteMove : MonoBehaviour
         {
             case 1:
                 transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
-                RandSocre = UnityEngine.Random.Range(1, 11);
-                NumText.GetComponent<TextMesh>().text = RandSocre.ToString();
+                RandScore = UnityEngine.Random.Range(1, 11);
+                NumText.GetComponent<TextMesh>().text = RandScore.ToString();
                 break;
             case 2:
                 transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
-                // Small balls never set RandSocre, so it stays 0. A "Player" hit adds nothing,
+                // Small balls never set RandScore, so it stays 0. A "Player" hit adds nothing,
                 // while Player1 to Player3 add 0 and still show "+0".
                 NumText.GetComponent<TextMesh>().text = string.Empty;
                 break;
@@ -123,9 +123,9 @@ public class WhiteMove : MonoBehaviour
             case "Player":
                 if (RandBall == 1)
                 {
-                    UI._instance.NowScore += RandSocre;
-                    UI._instance.GameScore += RandSocre;
-                    UI._instance.AddScore(new Vector3(transform.position.x+0.5f,transform.position.y+0.5f), "+", RandSocre);
+                    UI._instance.NowScore += RandScore;
+                    UI._instance.GameScore += RandScore;
+                    UI._instance.AddScore(new Vector3(transform.position.x+0.5f,transform.position.y+0.5f), "+", RandScore);
                 }
                 // Code after SetActive(false) still runs in this call, and the position is still
                 // valid for placing the effect.
@@ -140,27 +140,27 @@ public class WhiteMove : MonoBehaviour
                 Destroy(boom, 1.1f);
                 break;
             case "Player1":
-                UI._instance.NowScore += RandSocre;
-                UI._instance.GameScore += RandSocre;
-                UI._instance.AddScore(new Vector3(transform.position.x+0.5f,transform.position.y+0.5f), "+", RandSocre);
+                UI._instance.NowScore += RandScore;
+                UI._instance.GameScore += RandScore;
+                UI._instance.AddScore(new Vector3(transform.position.x+0.5f,transform.position.y+0.5f), "+", RandScore);
                 gameObject.SetActive(false);
                 GameObject boom1 = Instantiate(Resources.Load("WhiteBoom") as GameObject);
                 boom1.transform.position = transform.position;
                 Destroy(boom1, 1.1f);
                 break;
             case "Player2":
-                UI._instance.NowScore += RandSocre;
-                UI._instance.GameScore += RandSocre;
-                UI._instance.AddScore(new Vector3(transform.position.x+0.5f,transform.position.y+0.5f), "+", RandSocre);
+                UI._instance.NowScore += RandScore;
+                UI._instance.GameScore += RandScore;
+                UI._instance.AddScore(new Vector3(transform.position.x+0.5f,transform.position.y+0.5f), "+", RandScore);
                 gameObject.SetActive(false);
                 GameObject boom2 = Instantiate(Resources.Load("WhiteBoom") as GameObject);
                 boom2.transform.position = transform.position;
                 Destroy(boom2, 1.1f);
                 break;
             case "Player3":
-               UI._instance.NowScore += RandSocre;
-                UI._instance.GameScore += RandSocre;
-                UI._instance.AddScore(new Vector3(transform.position.x + 0.5f, transform.position.y + 0.5f), "+", RandSocre);
+               UI._instance.NowScore += RandScore;
+                UI._instance.GameScore += RandScore;
+                UI._instance.AddScore(new Vector3(transform.position.x + 0.5f, transform.position.y + 0.5f), "+", RandScore);
                 gameObject.SetActive(false);
                 GameObject boom3 = Instantiate(Resources.Load("WhiteBoom") as GameObject);
                 boom3.transform.position = transform.position;
