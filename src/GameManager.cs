@@ -227,7 +227,7 @@ public class GameManager : MonoBehaviour
             {
                 NV.TriggerSuccess();
             }
-            if (UI._instance.ScouresBool == 0)
+            if (UI._instance.SoundBool == 0)
             {
                 BGAS.Stop();
                 Debug.Log("播放OVer");
@@ -289,7 +289,7 @@ public class GameManager : MonoBehaviour
         {
             NV.TriggerVibrate();
         }
-        if (UI._instance.ScouresBool == 0)
+        if (UI._instance.SoundBool == 0)
         {
             BallAs.Play();
         }
@@ -312,7 +312,7 @@ public class GameManager : MonoBehaviour
     public void Props_AroundBall()
     {
 
-        if (UI._instance.ScouresBool == 0)
+        if (UI._instance.SoundBool == 0)
         {
             AroundAS.Play();
         }
@@ -327,7 +327,7 @@ public class GameManager : MonoBehaviour
     }
     public void Props_RushBall()
     {
-        if (UI._instance.ScouresBool == 0)
+        if (UI._instance.SoundBool == 0)
         {
             CrashAS.Play();
         }
@@ -339,7 +339,7 @@ public class GameManager : MonoBehaviour
     }
     public void Props_CoverBall()
     {
-        if (UI._instance.ScouresBool == 0)
+        if (UI._instance.SoundBool == 0)
         {
             PropAs.Play();
         }
@@ -350,7 +350,7 @@ public class GameManager : MonoBehaviour
     }
     public void Props_WildBall()
     {
-        if (UI._instance.ScouresBool == 0)
+        if (UI._instance.SoundBool == 0)
         {
             WildAS.Play();
         }
@@ -381,7 +381,7 @@ public class GameManager : MonoBehaviour
                 {
                     NV.TriggerDefault();
                 }
-                if (UI._instance.ScouresBool == 0)
+                if (UI._instance.SoundBool == 0)
                 {
                     BoomAS.Play();
                 }

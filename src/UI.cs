@@ -37,7 +37,7 @@ public class UI : MonoBehaviour
     public GameObject RPlayBtn;
     public GameObject RestartBtn;
     public GameObject ScoreUI;
-    public GameObject ScourseBtn;
+    public GameObject SoundBtn;
     public GameObject ShakeBtn;
     //球对象
     public GameObject B1;
@@ -56,7 +56,7 @@ public class UI : MonoBehaviour
     //this
     public static UI _instance;
     private float OverTime;
-    public int ScouresBool;
+    public int SoundBool;
     public int ShakeBool;
     public int TeachBool;
     private int t;
@@ -81,7 +81,7 @@ public class UI : MonoBehaviour
         //初始化游戏ui元素
         //为四个ui界面添加对象
         StartBtn = FirstView.Find("Start").gameObject;
-        ScourseBtn = FirstView.Find("ScourseBtn").gameObject;
+        SoundBtn = FirstView.Find("ScourseBtn").gameObject;
         ShakeBtn = FirstView.Find("ShakeBtn").gameObject;
         PauseBtn = GameView.Find("PauseBtm").gameObject;
         RPlayBtn = GameView.Find("PlayBtn").gameObject;
@@ -89,18 +89,18 @@ public class UI : MonoBehaviour
         RestartBtn = OverView.Find("RestartBtn").gameObject; 
         AddButtonListener();
         // Missing keys also read as 0, which turns sound and vibration on by default.
-        ScouresBool = PlayerPrefs.GetInt("Sources");
+        SoundBool = PlayerPrefs.GetInt("Sources");
         ShakeBool = PlayerPrefs.GetInt("Shake");
         //根据数值判断是否播放声音
-        if(ScouresBool == 0)
+        if(SoundBool == 0)
         {
-            // ScourseStart and ScourseStop call GameManager._instance, so GameManager must be set
+            // SoundStart and SoundStop call GameManager._instance, so GameManager must be set
             // before Init runs.
-            ScourseStart();
+            SoundStart();
         }
         else
         {
-            ScourseStop();
+            SoundStop();
         }
         //根据数值判断是否开启震动
         if(ShakeBool == 0)
@@ -129,7 +129,7 @@ public class UI : MonoBehaviour
                 SetActiveTrue(LearnText);
                 SetActiveFalse(Logo);
                 SetActiveFalse(ShakeBtn);
-                SetActiveFalse(ScourseBtn);
+                SetActiveFalse(SoundBtn);
                 SetActiveTrue(GameScoreText);
                 SetActiveTrue(ScoreUI);
                 SetActiveTrue(PauseBtn);
@@ -199,17 +199,17 @@ public class UI : MonoBehaviour
             
         });
         //点击音效开关按钮
-        GetButton(ScourseBtn).AddListener(()=>
+        GetButton(SoundBtn).AddListener(()=>
         {
-            if(ScouresBool == 0)
+            if(SoundBool == 0)
             {
-                ScourseStop();
-                PlayerPrefs.SetInt("Sources", ScouresBool);
+                SoundStop();
+                PlayerPrefs.SetInt("Sources", SoundBool);
             }
             else
             {
-                ScourseStart();
-                PlayerPrefs.SetInt("Sources", ScouresBool);
+                SoundStart();
+                PlayerPrefs.SetInt("Sources", SoundBool);
             }
         });
         //再玩一次按钮
@@ -247,24 +247,24 @@ public class UI : MonoBehaviour
     }
 
     //重写开启结束扬声器
-    public void ScourseStart()
+    public void SoundStart()
     {
-        Image image = ScourseBtn.transform.GetComponent<Image>();
+        Image image = SoundBtn.transform.GetComponent<Image>();
         // Resources.Load looks under a Resources folder, and a missing sprite leaves image.sprite
         // null.
         Object o = Resources.Load("Shape/AudioOpen",typeof(Sprite));
         Sprite shape = o as Sprite;
         image.sprite = shape;
-        ScouresBool = 0;
+        SoundBool = 0;
         GameManager._instance.StartMusic();
     }
-    public void ScourseStop()
+    public void SoundStop()
     {
-        Image image = ScourseBtn.transform.GetComponent<Image>();
+        Image image = SoundBtn.transform.GetComponent<Image>();
         Object o = Resources.Load("Shape/Audio_no", typeof(Sprite));
         Sprite shape = o as Sprite;
         image.sprite = shape;
-        ScouresBool = 1;
+        SoundBool = 1;
         GameManager._instance.StopMusic();
     }
 

@@ -12,7 +12,7 @@ public class JobTests
         UI ui = null;
         string shown = Output(() => ui = Open());
         Assert.Contains("[sound] GameManager", shown);
-        Assert.Same(Resources.Load("Shape/AudioOpen"), ui.ScourseBtn.GetComponent<Image>().sprite);
+        Assert.Same(Resources.Load("Shape/AudioOpen"), ui.SoundBtn.GetComponent<Image>().sprite);
         Assert.Same(Resources.Load("Shape/SharkOpen"), ui.ShakeBtn.GetComponent<Image>().sprite);
         Assert.Same(ui.FirstView.Find("Start").gameObject, ui.StartBtn);
     }
@@ -128,7 +128,7 @@ public class JobTests
         UI again = UI._instance;
         Assert.NotSame(ui, again);
         Assert.True(again.FirstView.gameObject.activeSelf);
-        Assert.Same(Resources.Load("Shape/Audio_no"), again.ScourseBtn.GetComponent<Image>().sprite);
+        Assert.Same(Resources.Load("Shape/Audio_no"), again.SoundBtn.GetComponent<Image>().sprite);
         Engine.Click("Start");
         Assert.True(Game.GameState);
     }
@@ -160,11 +160,11 @@ public class JobTests
         UI ui = Open();
         Engine.Click("ScourseBtn");
         Assert.Equal(1, PlayerPrefs.GetInt("Sources"));
-        Assert.Same(Resources.Load("Shape/Audio_no"), ui.ScourseBtn.GetComponent<Image>().sprite);
+        Assert.Same(Resources.Load("Shape/Audio_no"), ui.SoundBtn.GetComponent<Image>().sprite);
         Assert.False(Game.BGAS.enabled || Game.BallAs.enabled || Game.BoomAS.enabled);
         string shown = Output(() => Engine.Click("ScourseBtn"));
         Assert.Equal(0, PlayerPrefs.GetInt("Sources"));
-        Assert.Same(Resources.Load("Shape/AudioOpen"), ui.ScourseBtn.GetComponent<Image>().sprite);
+        Assert.Same(Resources.Load("Shape/AudioOpen"), ui.SoundBtn.GetComponent<Image>().sprite);
         Assert.True(Game.BGAS.enabled && Game.BallAs.enabled && Game.BoomAS.enabled);
         Assert.Contains("[sound] GameManager", shown);
     }
