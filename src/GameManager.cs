@@ -35,7 +35,7 @@ public class GameManager : MonoBehaviour
     public float BackSpeed;
     //玩家前进速度
     public float PlayerSpeed;
-    private float PropTime;
+    private float RandPropTime;
     public int RandProp;
 
     //背景音乐
@@ -156,11 +156,11 @@ public class GameManager : MonoBehaviour
         }
         // Picks the next power-up type (1..4) every 4 seconds. A prop reads it only in its own
         // first Start.
-        PropTime += Time.deltaTime;
-        if (PropTime >= 4)
+        RandPropTime += Time.deltaTime;
+        if (RandPropTime >= 4)
         {
             RandProp = UnityEngine.Random.Range(1, 5);
-            PropTime = 0;
+            RandPropTime = 0;
         }
     }
 

@@ -52,14 +52,14 @@ public class UI : MonoBehaviour
     public Text AddNumberText;
     public int addscore = 5;
     //计时器
-    private float Tim = 30f;
+    private float AddScoreTime = 30f;
     //this
     public static UI _instance;
     private float OverTime;
     public int SoundBool;
     public int ShakeBool;
     public int TeachBool;
-    private int t;
+    private int StartClicks;
 
     private void Awake()
     {
@@ -118,9 +118,9 @@ public class UI : MonoBehaviour
         //按下开始按钮的时候
         GetButton(StartBtn).AddListener(() =>
         {
-            // t counts presses of the start button and picks the tutorial step. Case 4 sets
-            // TeachBool to 1, so the fifth press falls into the else branch and starts the game.
-            t += 1;
+            // StartClicks counts presses of the start button and picks the tutorial step. Case 4
+            // sets TeachBool to 1, so the fifth press falls into the else branch and starts the game.
+            StartClicks += 1;
             //是否已经看过教学
             if(TeachBool == 0)
             {
@@ -136,7 +136,7 @@ public class UI : MonoBehaviour
                 SetActiveTrue(B1);
                 SetActiveTrue(W1);
                 //四张图片切换
-                switch (t)
+                switch (StartClicks)
                 {
                     case 1:
                         LearnText.text = "小球受到中心太阳的引力 \n 通过任意按压屏幕时间的长短 \n 来控制小球的旋转运动跳跃";
@@ -290,14 +290,14 @@ public class UI : MonoBehaviour
     //判断角色死亡方法
     private void Update()
     {
-        // Tim counts from scene load, not from game start, and stops while timeScale is 0. The
-        // first raise comes at 30 s and then every 20 s, so addscore goes 5, then 7 at 30 s, then
-        // 9 at 50 s.
-        Tim -= Time.deltaTime;
-        if (Tim <= 0)
+        // AddScoreTime counts from scene load, not from game start, and stops while timeScale is 0.
+        // The first raise comes at 30 s and then every 20 s, so addscore goes 5, then 7 at 30 s,
+        // then 9 at 50 s.
+        AddScoreTime -= Time.deltaTime;
+        if (AddScoreTime <= 0)
         {
             addscore += 2;
-            Tim = 20;
+            AddScoreTime = 20;
         }
         ScoreShow();
         // Zero still counts as alive. Only a negative NowScore ends the game, once, while the
