@@ -199,7 +199,7 @@ public class GameManager : MonoBehaviour
         Pic_Center.Rotate(new Vector3(0, 0, -1f), 0.5f);
         // The unit direction from the center to the player. PlayerCollision pushes along it and
         // BackForce pulls against it.
-        VeBall = ((BallPlayer.transform.position - Center.position).normalized) * 1;
+        VeBall = (BallPlayer.transform.position - Center.position).normalized;
         CWhiteBall();
         CBlackBall();
         CProp();

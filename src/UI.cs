@@ -252,18 +252,14 @@ public class UI : MonoBehaviour
         Image image = SoundBtn.transform.GetComponent<Image>();
         // Resources.Load looks under a Resources folder, and a missing sprite leaves image.sprite
         // null.
-        Object o = Resources.Load("Shape/AudioOpen",typeof(Sprite));
-        Sprite shape = o as Sprite;
-        image.sprite = shape;
+        image.sprite = Resources.Load("Shape/AudioOpen",typeof(Sprite)) as Sprite;
         SoundBool = 0;
         GameManager._instance.StartMusic();
     }
     public void SoundStop()
     {
         Image image = SoundBtn.transform.GetComponent<Image>();
-        Object o = Resources.Load("Shape/Audio_no", typeof(Sprite));
-        Sprite shape = o as Sprite;
-        image.sprite = shape;
+        image.sprite = Resources.Load("Shape/Audio_no", typeof(Sprite)) as Sprite;
         SoundBool = 1;
         GameManager._instance.StopMusic();
     }
@@ -272,18 +268,14 @@ public class UI : MonoBehaviour
     public void ShakeStart()
     {
         Image image = ShakeBtn.transform.GetComponent<Image>();
-        Object o = Resources.Load("Shape/SharkOpen", typeof(Sprite));
-        Sprite shape = o as Sprite;
-        image.sprite = shape;
+        image.sprite = Resources.Load("Shape/SharkOpen", typeof(Sprite)) as Sprite;
         ShakeBool = 0;
         Debug.Log("震动开启");
     }
     public void ShakeStop()
     {
         Image image = ShakeBtn.transform.GetComponent<Image>();
-        Object o = Resources.Load("Shape/Shark_no", typeof(Sprite));
-        Sprite shape = o as Sprite;
-        image.sprite = shape;
+        image.sprite = Resources.Load("Shape/Shark_no", typeof(Sprite)) as Sprite;
         ShakeBool = 1;
         Debug.Log("震动关闭");
     }
@@ -320,7 +312,7 @@ public class UI : MonoBehaviour
         OverScoreText.text = GameScore.ToString();
         SetActiveFalse(GameScoreText);
         SetActiveFalse(PauseBtn);
-        GameScoreText.transform.GetComponent<Text>().DOColor(new Color(255, 0, 0, 255), 0.1f);
+        GameScoreText.DOColor(new Color(255, 0, 0, 255), 0.1f);
         // -1 loops forever. Yoyo grows to 1.2 and back, 0.4 s each way, until the scene is
         // reloaded.
         RestartBtn.transform.DOScale(1.2f, 0.4f).SetLoops(-1, LoopType.Yoyo);

@@ -57,9 +57,7 @@ public class WhiteMove : MonoBehaviour
         SpriteRenderer spriteRenderer1;
         spriteRenderer1 = gameObject.transform.GetComponent<SpriteRenderer>();
         //加载图片有一定的格式 你需要加载数据对象所在路径 并告诉他是什么
-        Object o = Resources.Load("Shape/"+RandShape, typeof(Sprite));
-        Sprite shape = o as Sprite;
-        spriteRenderer1.sprite = shape;
+        spriteRenderer1.sprite = Resources.Load("Shape/"+RandShape, typeof(Sprite)) as Sprite;
 
         //随机显示颜色 play爆炸特效 并变换颜色
 
